@@ -15,7 +15,20 @@ namespace Microsoft.SharePoint.WebControls
         protected override void RenderContents(HtmlTextWriter writer)
         {
             writer.Write("<h3>{0}</h3>", HttpUtility.HtmlEncode(Title));
-            base.RenderContents(writer);
+            // Mono writes the writer's indent into a text area's text: a writer that indents with nothing keeps it.
+            base.RenderContents(new HtmlTextWriter(writer.InnerWriter, string.Empty));
+        }
+    }
+
+    // Renders a disabled item's button disabled, as ASP.NET does and Mono's RadioButtonList does not.
+    public class InputFormRadioButtonList : RadioButtonList
+    {
+        protected override void RenderItem(ListItemType itemType, int repeatIndex, RepeatInfo repeatInfo, HtmlTextWriter writer)
+        {
+            bool enabled = Enabled;
+            Enabled = enabled && Items[repeatIndex].Enabled;
+            base.RenderItem(itemType, repeatIndex, repeatInfo, writer);
+            Enabled = enabled;
         }
     }
 
