@@ -87,7 +87,7 @@ namespace Microsoft.SharePoint.Administration
             LockType = lockType;
         }
 
-        public SPPersistedObject Parent { get; private set; }
+        internal SPPersistedObject Parent { get; private set; }
         public SPJobLockType LockType { get; private set; }
         public bool IsDisabled { get; set; }
         public SPSchedule Schedule { get; set; }

@@ -14,7 +14,7 @@ namespace Microsoft.SharePoint
             Time = time;
         }
 
-        public DateTime Time { get; set; }
+        public DateTime Time { get; private set; }
     }
 
     public class SPMinuteSchedule : SPSchedule
