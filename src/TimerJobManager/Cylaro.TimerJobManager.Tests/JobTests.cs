@@ -60,14 +60,16 @@ namespace Cylaro.TimerJobManager.Tests
             Assert.Contains("value=\"edited job\" name=\"JobNameTextBox\" disabled=\"disabled\"", page.Html);
             Assert.Contains("disabled=\"disabled\" value=\"SPOneTimeSchedule\"", page.Html);
             Assert.Equal("hello edited job", page.Field("MessageTextBox"));
+            Assert.Equal("1", page.Field("RetryCountTextBox"));
             Assert.Equal("04", page.Field("EndHourTextBox"));
 
-            page = page.Post(null, "ScheduleTypeList", "SPWeeklySchedule").Post("Save", "MessageTextBox", "changed",
+            page = page.Post(null, "ScheduleTypeList", "SPWeeklySchedule").Post("Save", "MessageTextBox", "changed", "RetryCountTextBox", "2",
                 "DisabledCheckBox", "on", "BeginDayOfWeekList", "Tuesday", "EndDayOfWeekList", "Friday", "EndHourTextBox", "07");
             Assert.Equal("SPWeeklySchedule Yes", Row(page, "edited job"));
 
             page = page.Click("edited job");
             Assert.Equal("changed", page.Field("MessageTextBox"));
+            Assert.Equal("2", page.Field("RetryCountTextBox"));
             Assert.Equal("on", page.Field("DisabledCheckBox"));
             Assert.Equal("Tuesday", page.Field("BeginDayOfWeekList"));
             Assert.Equal("Friday", page.Field("EndDayOfWeekList"));
@@ -181,7 +183,7 @@ namespace Cylaro.TimerJobManager.Tests
         {
             return view.Click("Add job")
                 .Post("Next", "JobClassNameTextBox", JobClass, "JobNameTextBox", name)
-                .Post(null, "MessageTextBox", "hello " + name, "ScheduleTypeList", scheduleType)
+                .Post(null, "MessageTextBox", "hello " + name, "RetryCountTextBox", "1", "ScheduleTypeList", scheduleType)
                 .Post("Save", scheduleValues);
         }
 

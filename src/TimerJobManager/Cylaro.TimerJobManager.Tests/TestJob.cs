@@ -8,6 +8,9 @@ namespace Cylaro.TimerJobManager.Tests
         [Persisted]
         public string Message;
 
+        [Persisted]
+        public int RetryCount;
+
         public TestJob()
         {
         }

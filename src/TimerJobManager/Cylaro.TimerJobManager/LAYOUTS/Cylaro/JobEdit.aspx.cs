@@ -346,7 +346,7 @@ namespace Cylaro.TimerJobManager
                     TextBox textBox = CustomPropertyFieldControls[i] as TextBox;
                     if (field != null && textBox != null)
                     {
-                        field.SetValue(currentJob, textBox.Text);
+                        field.SetValue(currentJob, System.ComponentModel.TypeDescriptor.GetConverter(field.FieldType).ConvertFromString(textBox.Text));
                     }
                 }
 
