@@ -1,5 +1,6 @@
 <%@ Control Language="C#" Inherits="Cylaro.TimerJobManager.ScheduleControls.SPOneTimeScheduleControl" %>
 Once, at
+<asp:HiddenField ID="BeginDateHiddenField" runat="server" />
 <asp:TextBox ID="BeginHourTextBox" runat="server" Columns="2" /><asp:RequiredFieldValidator ID="BeginHourTextBoxRequired" runat="server" ControlToValidate="BeginHourTextBox" Text="*" /><asp:RangeValidator ID="BeginHourTextBoxRangeValidator" runat="server" ControlToValidate="BeginHourTextBox" Type="Integer" MinimumValue="0" MaximumValue="23" Text="0-23" />
 :<asp:TextBox ID="BeginMinuteTextBox" runat="server" Columns="2" /><asp:RequiredFieldValidator ID="BeginMinuteTextBoxRequired" runat="server" ControlToValidate="BeginMinuteTextBox" Text="*" /><asp:RangeValidator ID="BeginMinuteTextBoxRangeValidator" runat="server" ControlToValidate="BeginMinuteTextBox" Type="Integer" MinimumValue="0" MaximumValue="59" Text="0-59" />
 :<asp:TextBox ID="BeginSecondTextBox" runat="server" Columns="2" /><asp:RequiredFieldValidator ID="BeginSecondTextBoxRequired" runat="server" ControlToValidate="BeginSecondTextBox" Text="*" /><asp:RangeValidator ID="BeginSecondTextBoxRangeValidator" runat="server" ControlToValidate="BeginSecondTextBox" Type="Integer" MinimumValue="0" MaximumValue="59" Text="0-59" />

@@ -21,13 +21,14 @@ namespace Cylaro.TimerJobManager.ScheduleControls
         {
             get
             {
-                DateTime beginDateTime = DateTime.Parse(BeginHourTextBox.Text + ":" + BeginMinuteTextBox.Text + ":" + BeginSecondTextBox.Text);
+                DateTime beginDateTime = DateTime.Parse(BeginDateHiddenField.Value + " " + BeginHourTextBox.Text + ":" + BeginMinuteTextBox.Text + ":" + BeginSecondTextBox.Text);
                 return new SPOneTimeSchedule(beginDateTime);
             }
             set
             {
                 SPOneTimeSchedule schedule = (SPOneTimeSchedule)value;
 
+                BeginDateHiddenField.Value = schedule.Time.ToString("yyyy-MM-dd");
                 BeginHourTextBox.Text = schedule.Time.Hour.ToString("d2");
                 BeginMinuteTextBox.Text = schedule.Time.Minute.ToString("d2");
                 BeginSecondTextBox.Text = schedule.Time.Second.ToString("d2");

@@ -2,6 +2,7 @@ namespace Cylaro.TimerJobManager.ScheduleControls
 {
     public partial class SPOneTimeScheduleControl
     {
+        protected global::System.Web.UI.WebControls.HiddenField BeginDateHiddenField;
         protected global::System.Web.UI.WebControls.TextBox BeginHourTextBox;
         protected global::System.Web.UI.WebControls.RequiredFieldValidator BeginHourTextBoxRequired;
         protected global::System.Web.UI.WebControls.TextBox BeginMinuteTextBox;
