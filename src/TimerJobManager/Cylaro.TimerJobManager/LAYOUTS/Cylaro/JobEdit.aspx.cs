@@ -96,7 +96,7 @@ namespace Cylaro.TimerJobManager
                 else
                 {
                     // Select Job lock type
-                    JobLockTypeDdl.SelectedIndex = 2; 
+                    JobLockTypeDdl.SelectedIndex = (int)SPJobLockType.Job;
                 }
             }
 
